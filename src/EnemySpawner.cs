@@ -25,7 +25,6 @@ public class EnemySpawner : MonoBehaviour {
 		NavMesh.SamplePosition (randomDirection, out hit, spawnRadius, 1);
 		Vector3 finalPosition = hit.position;
 
-		// Turret has no branch here, so a turret request spawns nothing.
 		if (enemy == EnemyType.footSoldier) {
 			Instantiate (footSoldier, finalPosition, Quaternion.identity);
 		} else if (enemy == EnemyType.policeCar) {
@@ -34,6 +33,8 @@ public class EnemySpawner : MonoBehaviour {
 			Instantiate (tank, finalPosition, Quaternion.identity);
 		} else if (enemy == EnemyType.heli) {
 			Instantiate (heli, finalPosition, Quaternion.identity);
+		} else if (enemy == EnemyType.turret) {
+			Instantiate (turret, finalPosition, Quaternion.identity);
 		}
 	}
 }

@@ -90,11 +90,11 @@ public class LevelManager : SingletonForScripts<LevelManager>
             SetHealthTargets();
         }
 
-        //Spawns player prefab
-        LoadPlayer(LevelID);
-
         //Set special target xps
         SetTargetXps(LevelID);
+
+        //Spawns player prefab
+        LoadPlayer(LevelID);
 
         //Set state
         isLevelComplete = false;

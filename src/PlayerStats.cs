@@ -129,8 +129,9 @@ public class PlayerStats : MonoBehaviour {
 		{
 			//Level Complete Codes
 			AddXpCoins();
-            // Finishing a campaign level also adds its target xp to the stored endless xp total
-            // before saving.
+            // Finishing a campaign level adds its coins, and its target xp to the stored endless xp
+            // total, before saving.
+            UserPrefs.totalCoins += currentXpCoins + currentBonusCoins;
             UserPrefs.highestEndlessXp += SingletonForScripts<LevelManager>.Instance.currentTargetXp;
             UserPrefs.Save();
 			SingletonForScripts<References>.Instance.hud.GetComponent<CanvasGroup>().alpha = 0f;

@@ -96,8 +96,7 @@ public class References : SingletonForScripts<References> {
         mapController.Initialize(player.transform);
         es.player = player.transform;
 
-        // This needs LevelManager.currentTargetXp, but LevelManager only sets it after LoadPlayer
-        // returns.
+        // This needs LevelManager.currentTargetXp, which LevelManager sets before LoadPlayer.
         player.GetComponent<PlayerStats>().SetTargetXp();
 
         mainCam.GetComponent<SmoothFollow>().SetTarget();
