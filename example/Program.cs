@@ -1,0 +1,101 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Does the engine's part: loads the splash scene, runs frames at a fixed step and turns the
+/// player's commands, one a line on standard input, into clicks, keys and joystick moves.
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        Scenes.Register();
+        Host.LoadScene("Splash");
+        Host.Frame();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            Console.WriteLine("> " + line);
+            try
+            {
+                Run(words);
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            {
+                Console.WriteLine("bad command: " + line);
+            }
+        }
+    }
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "click":
+                Click(words[1]);
+                break;
+            case "axis":
+                CrossPlatformInputManager.SetAxis("Horizontal", Number(words[1]));
+                CrossPlatformInputManager.SetAxis("Vertical", Number(words[2]));
+                break;
+            case "key":
+                Host.PressKey(Enum.Parse<KeyCode>(words[1]));
+                Host.Frame();
+                break;
+            case "wait":
+                Host.Run(Number(words[1]));
+                break;
+            case "look":
+                Look();
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0] + " (click NAME, axis H V, key NAME, wait SECONDS, look)");
+                break;
+        }
+    }
+
+    /// <summary>Clicks the active button of that name if it and its canvas groups are interactable.</summary>
+    public static bool Click(string name)
+    {
+        Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
+        if (button == null)
+            Console.WriteLine("no button " + name + " on screen");
+        else if (!Interactable(button))
+            Console.WriteLine(name + " is not interactable");
+        else
+        {
+            button.onClick.Invoke();
+            Host.Frame();
+            return true;
+        }
+        return false;
+    }
+
+    static bool Interactable(Button button)
+    {
+        for (Transform t = button.transform; t; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable) return false;
+        return button.interactable;
+    }
+
+    /// <summary>Prints what the screen shows: texts, image fills and buttons.</summary>
+    static void Look()
+    {
+        Console.WriteLine("scene " + Host.scene);
+        foreach (Text t in Object.FindObjectsOfType<Text>())
+            Console.WriteLine($"  text {t.name}: {t.text}");
+        foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => !i.GetComponent<Button>()))
+            Console.WriteLine($"  image {i.name}: {i.fillAmount:0.00}");
+        foreach (Button b in Object.FindObjectsOfType<Button>())
+            Console.WriteLine($"  button {b.name}{(Interactable(b) ? "" : " (not interactable)")}");
+    }
+}
