@@ -87,15 +87,25 @@ public static class Program
         return button.interactable;
     }
 
-    /// <summary>Prints what the screen shows: texts, image fills and buttons.</summary>
+    /// <summary>Hidden by a canvas group faded out, as the HUD is while paused.</summary>
+    static bool Faded(Component c)
+    {
+        for (Transform t = c.transform; t; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.alpha == 0) return true;
+        return false;
+    }
+
+    /// <summary>Prints what the screen shows: the menus and popups opened, texts, image fills and buttons.</summary>
     static void Look()
     {
         Console.WriteLine("scene " + Host.scene);
-        foreach (Text t in Object.FindObjectsOfType<Text>())
+        foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.name == t.tag + "(Clone)"))
+            Console.WriteLine("  screen " + t.tag);
+        foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => !Faded(t)))
             Console.WriteLine($"  text {t.name}: {t.text}");
-        foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => !i.GetComponent<Button>()))
+        foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => !i.GetComponent<Button>() && !Faded(i)))
             Console.WriteLine($"  image {i.name}: {i.fillAmount:0.00}");
-        foreach (Button b in Object.FindObjectsOfType<Button>())
+        foreach (Button b in Object.FindObjectsOfType<Button>().Where(b => !Faded(b)))
             Console.WriteLine($"  button {b.name}{(Interactable(b) ? "" : " (not interactable)")}");
     }
 }

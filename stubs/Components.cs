@@ -39,7 +39,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value, float dampTime, float deltaTime)
             => Set(name, dampTime > 0 ? Mathf.Lerp(GetFloat(name), value, deltaTime / dampTime) : value);
         public float GetFloat(string name) => values.TryGetValue(name, out float v) ? v : 0f;
-        public bool GetBool(string name) => GetFloat(name) != 0;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = Time.time };
     }
 
@@ -60,9 +59,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool mute, loop;
-        public void Play() => PlayOneShot(clip);
+        public bool mute;
         public void PlayOneShot(AudioClip c)
         {
             if (!mute && c) Console.WriteLine("[sound] " + c.name);

@@ -87,7 +87,7 @@ namespace UnityEngine
         public static int GetQualityLevel() => level;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -119,8 +119,8 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(int index) => Host.LoadAsync(Host.SceneName(index));
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum FullScreenMovieControlMode { Hidden = 3 }
+    public enum FullScreenMovieScalingMode { AspectFill = 2 }
 
     public static class Handheld
     {

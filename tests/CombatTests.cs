@@ -95,7 +95,7 @@ public class CombatTests : GameTest
         Assert.Equal(100f - 3 * 2f, Attack.health);
         Assert.Contains("[sound] SOLDIERSHOOT", Printed);
 
-        FootSoldierController[] soldiers = group.GetComponentsInChildrenForTest();
+        FootSoldierController[] soldiers = Enumerable.Range(0, 3).Select(i => group.transform.GetChild(i).GetComponent<FootSoldierController>()).ToArray();
         soldiers[0].Damage();
         soldiers[1].Damage();
         Host.Frame();
@@ -159,10 +159,4 @@ public class CombatTests : GameTest
         Host.Frame();
         Assert.False(turret.shooting);
     }
-}
-
-static class TestExtensions
-{
-    public static FootSoldierController[] GetComponentsInChildrenForTest(this GameObject g)
-        => Enumerable.Range(0, g.transform.childCount).Select(i => g.transform.GetChild(i).GetComponent<FootSoldierController>()).ToArray();
 }

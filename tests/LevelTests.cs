@@ -66,7 +66,7 @@ public class LevelTests : GameTest
         a.Damage(30f);
         Assert.Equal(15, a.gameObject.layer);
         Assert.Equal(20f, Stats.currentXp);
-        Assert.False(Attack.buildings.Contains(a.transform));
+        Assert.DoesNotContain(Attack.buildings, t => t == a.transform);
         Host.Run(1f);
         Assert.True(a.transform.position.y < -3f);
         Host.Run(2.5f);
@@ -239,7 +239,8 @@ public class LevelTests : GameTest
         Click("MapOK");
         Assert.False(panels[4].activeSelf);
 
-        Play(0, tutorialDone: PlayerPrefs.GetInt("TutorialComplete") == 1);
+        Host.LoadScene("GamePlayScene");
+        Host.Run(0.04f);
         Assert.False(TutorialManager.instance.isTutorialActive);
         Assert.True(Click("Attack"));
     }
