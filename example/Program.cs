@@ -80,18 +80,16 @@ public static class Program
         return false;
     }
 
-    static bool Interactable(Button button)
-    {
-        for (Transform t = button.transform; t; t = t.parent)
-            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable) return false;
-        return button.interactable;
-    }
+    static bool Interactable(Button button) => button.interactable && !InGroup(button, g => !g.interactable);
 
     /// <summary>Hidden by a canvas group faded out, as the HUD is while paused.</summary>
-    static bool Faded(Component c)
+    static bool Faded(Component c) => InGroup(c, g => g.alpha == 0);
+
+    /// <summary>Whether a canvas group on the object or a parent matches.</summary>
+    static bool InGroup(Component c, Func<CanvasGroup, bool> match)
     {
         for (Transform t = c.transform; t; t = t.parent)
-            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.alpha == 0) return true;
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && match(g)) return true;
         return false;
     }
 

@@ -397,9 +397,7 @@ public static class Scenes
 
     static GameObject Effect(string name) => Host.Prefab(name, null);
 
-    static GameObject Obj(string name) => Obj(name, null);
-
-    static GameObject Obj(string name, Transform parent, Vector3 position = default)
+    static GameObject Obj(string name, Transform parent = null, Vector3 position = default)
     {
         GameObject g = new GameObject(name);
         g.transform.SetParent(parent, false);
@@ -416,9 +414,7 @@ public static class Scenes
         return g;
     }
 
-    static Image Img(string name, Transform parent) => Img(name, parent, 1f);
-
-    static Image Img(string name, Transform parent, float fill)
+    static Image Img(string name, Transform parent, float fill = 1f)
     {
         Image image = Ui(name, parent).AddComponent<Image>();
         image.fillAmount = fill;

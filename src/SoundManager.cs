@@ -17,7 +17,7 @@ public class SoundManager : SingletonForScripts<SoundManager>
 
     /// <summary>
     /// Kept across scenes like the other managers; when Instance creates it on a bare object, it
-    /// makes its own sources.
+    /// makes its own sources. Effects follow UserPrefs.isSound when played.
     /// </summary>
     public override void Awake()
     {
@@ -27,7 +27,6 @@ public class SoundManager : SingletonForScripts<SoundManager>
             effectSource = gameObject.AddComponent<AudioSource>();
         if (!musicSource)
             musicSource = gameObject.AddComponent<AudioSource>();
-        effectSource.mute = !UserPrefs.isSound;
         musicSource.mute = !UserPrefs.isMusic;
     }
 

@@ -54,13 +54,12 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
+        /// <summary>The only component type taken here is RectTransform, for a UI object.</summary>
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
             transform = (Transform)Attach(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
             Host.Add(this);
-            foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                AddComponent(t);
         }
 
         public GameObject gameObject => this;
@@ -112,11 +111,10 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public bool CompareTag(string t) => gameObject.CompareTag(t);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
