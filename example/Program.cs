@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.Characters.ThirdPerson;
 using UnityStandardAssets.CrossPlatformInput;
 using Object = UnityEngine.Object;
 
@@ -93,8 +94,11 @@ public static class Program
         return false;
     }
 
-    /// <summary>Prints what the screen shows: the menus and popups opened, texts, image fills and buttons.</summary>
-    static void Look()
+    static readonly string[] WorldTags = { Tags.BreakableBuilding, Tags.UnBreakableBuilding, Tags.Prop, Tags.Enemy };
+
+    /// <summary>Prints what the screen shows: the menus and popups opened, texts, image fills and
+    /// buttons, then the monsters, buildings, props and enemies in the world.</summary>
+    public static void Look()
     {
         Console.WriteLine("scene " + Host.scene);
         foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.name == t.tag + "(Clone)"))
@@ -105,5 +109,10 @@ public static class Program
             Console.WriteLine($"  image {i.name}: {i.fillAmount:0.00}");
         foreach (Button b in Object.FindObjectsOfType<Button>().Where(b => !Faded(b)))
             Console.WriteLine($"  button {b.name}{(Interactable(b) ? "" : " (not interactable)")}");
+        foreach (Transform t in Object.FindObjectsOfType<Transform>())
+            if (t.GetComponent<ThirdPersonCharacter>())
+                Console.WriteLine($"  player {t.name}: {t.position} heading {t.eulerAngles.y:0}");
+            else if (WorldTags.Contains(t.tag))
+                Console.WriteLine($"  world {t.name} ({t.tag}): {t.position}");
     }
 }

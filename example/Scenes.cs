@@ -95,17 +95,10 @@ public static class Scenes
     static GameObject MainMenu() => Host.Prefab("MainMenu", g =>
     {
         g.tag = Tags.MainMenu;
-        Btn("Campaign", g.transform, () => OpenPlayerSelection(GameManager.GameMode.Campaign));
-        Btn("Survival", g.transform, () => OpenPlayerSelection(GameManager.GameMode.SurvivalMode));
+        MainMenu menu = g.AddComponent<MainMenu>();
+        Btn("Campaign", g.transform, menu, "OnButtonPress", "Campaign");
+        Btn("Survival", g.transform, menu, "OnButtonPress", "Survival");
     });
-
-    /// <summary>What the main menu prefab's mode buttons do.</summary>
-    static void OpenPlayerSelection(GameManager.GameMode mode)
-    {
-        SingeltonBase<GameManager>.Instance.currentGameMode = mode;
-        Object.Instantiate(Resources.Load("uGUIMenus/PlayerSelectionMenu"));
-        Object.Destroy(GameObject.FindWithTag(Tags.MainMenu));
-    }
 
     static GameObject PlayerSelection() => Host.Prefab("PlayerSelectionMenu", g =>
     {

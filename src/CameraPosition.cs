@@ -81,6 +81,9 @@ public class CameraPosition : MonoBehaviour
     private void ChangePlayer(GameObject newPlayer, GameObject oldPlayer)
     {
         Camera.main.GetComponent<SmoothFollow>().target = newPlayer.GetComponent<ThirdPersonCharacter>().camTargetAerial.transform;
+        // The camera may sit under the old player's camTargetBack; it is detached first so it
+        // isn't deactivated with it.
+        Camera.main.transform.parent = null;
         oldPlayer.SetActive(false);
         newPlayer.transform.position = oldPlayer.transform.position;
         newPlayer.transform.eulerAngles = oldPlayer.transform.eulerAngles;

@@ -72,6 +72,7 @@ public class PlayerStats : MonoBehaviour {
 		currentXp += xp;
         // Endless xp is saved rounded up per gain, so fractional gains each add at least 1.
         UserPrefs.highestEndlessXp += Mathf.Ceil(xp);
+        UserPrefs.Save();
         currentXp = Mathf.Ceil(currentXp);
 		GetComponent<AttackController>().CheckForRageMode(xp);
 		

@@ -35,11 +35,15 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Waves_LevelNSpawnsTheFirstNWaves()
+    public void Waves_LevelNSpawnsTheFirstNWaves_LookShowsThem()
     {
         Play(2);
         Host.Run(5.1f);
         Assert.Equal(3, Count("FootSoldierGroup"));
+        Program.Look();
+        Assert.Matches(@"  player KongRed\(Clone\): \(0\.00, -2\.0\d, 0\.00\) heading 0\n", Printed);
+        Assert.Contains("  world BuildingB (BreakableBuilding): (8.00, 0.00, 4.00)\n", Printed);
+        Assert.Equal(9, Printed.Split('\n').Count(l => l.StartsWith("  world FootSoldier (Enemy): ")));
         Host.Run(80f);
         Assert.Equal(3, Count("PoliceCar"));
         Assert.Equal(0, Count("Tank"));
@@ -135,6 +139,8 @@ public class LevelTests : GameTest
         Stats.AddXp(10.2f);
         Host.Run(1.1f);
         Assert.Equal(best + 11f, UserPrefs.highestEndlessXp);
+        UserPrefs.Load();
+        Assert.Equal(best + 11f, UserPrefs.highestEndlessXp);
         Assert.Equal(Mathf.RoundToInt(best + 10.2f).ToString(), Find<Text>("EndlessXp").text);
         Assert.False(SingletonForScripts<LevelManager>.Instance.isLevelComplete);
     }
@@ -209,6 +215,13 @@ public class LevelTests : GameTest
         Click("ChangePlayer");
         Assert.True(views.kong.activeSelf);
         Assert.Same(views.kong, Refs.player);
+        Assert.Same(views.kong.GetComponent<ThirdPersonCharacter>().camTargetBack.transform, cam.parent);
+        Click("ChangePlayer");
+        Assert.True(views.golem.activeSelf && !views.kong.activeSelf);
+        Assert.Null(cam.parent);
+        Assert.True(cam.gameObject.activeInHierarchy && cam.GetComponent<SmoothFollow>().enabled);
+        Click("ChangePlayer");
+        Assert.Same(views.kong.GetComponent<ThirdPersonCharacter>().camTargetBack.transform, cam.parent);
         Click("FovUp");
         Assert.Equal(65f, cam.GetComponent<Camera>().fieldOfView);
         Assert.Equal("65", views.fov.text);

@@ -76,7 +76,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Play_CampaignChoosesAnUnlockedLevel_SurvivalGoesStraightIn()
+    public void Play_CampaignChoosesAnUnlockedLevel_SurvivalIsUnlockedByAnAdThenGoesStraightIn()
     {
         StartAtMenu();
         UserPrefs.currentLevel = 1;
@@ -93,6 +93,12 @@ public class MenuTests : GameTest
 
         Host.LoadScene("MenuScene");
         Click("Survival");
+        Assert.Contains("[ads] rewardedVideo: Finished", Printed);
+        Assert.NotNull(GameObject.FindWithTag(Tags.MainMenu));
+        UserPrefs.Load();
+        Assert.True(UserPrefs.IsSurvivalModeUnlocked);
+        Click("Survival");
+        Assert.Null(GameObject.FindWithTag(Tags.MainMenu));
         Click("Play");
         Host.Frame();
         Assert.Equal("GamePlayScene", Host.scene);
