@@ -724,9 +724,9 @@ public class AttackController : MonoBehaviour
 		Time.timeScale = 1f;
 		m_Animator.SetTrigger("Revive");
 		isDead = false;
-		// Revival restores half of full health, e.g. 50 of 100; the health bar image is not
-		// refreshed here.
+		// Revival restores half of full health, e.g. 50 of 100, and shows it on the health bar.
 		health = totalHealth / 2f;
+		SingletonForScripts<References>.Instance.healthSprite.fillAmount = health / totalHealth;
 		SingletonForScripts<References>.Instance.hud.GetComponent<CanvasGroup>().alpha = 1f;
 		SingletonForScripts<LevelManager>.Instance.isLevelFailed = false;
 		SingletonForScripts<LevelManager>.Instance.isLevelComplete = false;

@@ -38,7 +38,7 @@ public class BuildingBehavior : MonoBehaviour
 	public void Damage (float damageValue) 
 	{
 		// Health thresholds: above 30 gives black smoke, 30 or below gives fire smoke, and 0 or
-		// below destroys the building. Every hit in a band spawns another smoke object.
+		// below destroys the building. Each band keeps one smoke object however often it is hit.
 		health -= damageValue;
 		// if health below zero then explode and destroy the building
 		if (health <= 0) {
@@ -83,7 +83,9 @@ public class BuildingBehavior : MonoBehaviour
 		else if (health <= 30) {
 			// play building hit animation
 			iTween.ShakePosition (gameObject, transform.right * shakeAmountGettingHit, 1f);
-			fireSmoke = Instantiate (SingletonForScripts<References>.Instance.fireSmoke, transform.position, Quaternion.Euler (-90, 0, 0));
+			if (!fireSmoke) {
+				fireSmoke = Instantiate (SingletonForScripts<References>.Instance.fireSmoke, transform.position, Quaternion.Euler (-90, 0, 0));
+			}
 			// destroy blackSmoke
 			Destroy (blackSmoke);
 			// play hit sound
@@ -91,7 +93,9 @@ public class BuildingBehavior : MonoBehaviour
 		} else {
 			// play building hit animation
 			iTween.ShakePosition (gameObject, transform.right * shakeAmountGettingHit, 1f);
-			blackSmoke = Instantiate (SingletonForScripts<References>.Instance.blackSmoke, transform.position, Quaternion.Euler (-90, 0, 0));
+			if (!blackSmoke) {
+				blackSmoke = Instantiate (SingletonForScripts<References>.Instance.blackSmoke, transform.position, Quaternion.Euler (-90, 0, 0));
+			}
 			// play hit sound
 			SingletonForScripts<SoundManager>.Instance.PlaySound (GameManager.SoundState.BUILDINGHIT);
 		}

@@ -41,9 +41,6 @@ public class EnemyController : MonoBehaviour {
 		if (gameObject.GetComponent<NavMeshAgent> ()) {
 			agent = gameObject.GetComponent<NavMeshAgent> ();
 		}
-		// Missiles aim at the player's aerial camera target rather than the player's root
-		// transform.
-		missileTarget = SingletonForScripts<References>.Instance.player.GetComponent<ThirdPersonCharacter>().camTargetAerial.transform;
 		shooting = canShoot;
 
 		// Multipliers are applied once here, so values set in the inspector are base values before
@@ -132,6 +129,9 @@ public class EnemyController : MonoBehaviour {
 			} else {
 				SingletonForScripts<SoundManager>.Instance.PlaySound (GameManager.SoundState.HELISHOOT);
 			}
+			// Missiles aim at the current player's aerial camera target rather than the player's root
+			// transform.
+			missileTarget = SingletonForScripts<References>.Instance.player.GetComponent<ThirdPersonCharacter>().camTargetAerial.transform;
 			GameObject missileShoot = Instantiate (missile, shootPoint.position, shootPoint.rotation);
 			if (agent) {
 				// Missile speed scales with the agent speed, clamped to 1 to 1.25 times the base.

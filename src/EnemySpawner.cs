@@ -20,9 +20,10 @@ public class EnemySpawner : MonoBehaviour {
 		Vector3 randomDirection = Random.insideUnitSphere * spawnRadius;
 		randomDirection += player.position;
 		NavMeshHit hit;
-		// Area mask 1 restricts sampling to the first NavMesh area. The return value is ignored,
-		// so a failed sample leaves hit.position at its default.
-		NavMesh.SamplePosition (randomDirection, out hit, spawnRadius, 1);
+		// Area mask 1 restricts sampling to the first NavMesh area. A failed sample spawns nothing,
+		// as its hit.position is no point on the mesh.
+		if (!NavMesh.SamplePosition (randomDirection, out hit, spawnRadius, 1))
+			return;
 		Vector3 finalPosition = hit.position;
 
 		if (enemy == EnemyType.footSoldier) {

@@ -54,6 +54,9 @@ public class FootSoldierController : MonoBehaviour {
 		if (SingletonForScripts<LevelManager>.Instance.isLevelComplete || SingletonForScripts<LevelManager>.Instance.isLevelFailed) {
 			return;
 		}
+		// The player is read again each step, so after a character switch the current one is shot.
+		player = SingletonForScripts<References>.Instance.player.transform;
+		shootTarget = player.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter> ().camTargetAerial.transform;
 		if (lockYPosition) {
 			transform.position = new Vector3(transform.position.x, yPosition, transform.position.z);
 		}

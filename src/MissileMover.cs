@@ -47,11 +47,10 @@ public class MissileMover : MonoBehaviour {
 
 	private void OnCollisionEnter (Collision other) {
 		if (other.transform.CompareTag ("Player") && callOnce) {
-			callOnce = false;
 			other.transform.GetComponent<AttackController> ().Damage (damage);
 		}
-		// Any collision destroys the missile; only the player takes damage.
-		Death ();
+		// Any collision destroys the missile, once; only the player takes damage.
+		Damage ();
 	}
 
 	public void Damage () {

@@ -78,7 +78,7 @@ public class References : SingletonForScripts<References> {
 
     void Update()
     {
-        if (Input.GetKeyUp(KeyCode.Escape))
+        if (Input.GetKeyUp(KeyCode.Escape) && !isPause)
         {
             OnPauseButtonClick();
         }

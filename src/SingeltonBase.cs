@@ -33,11 +33,11 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
     public virtual void Awake()
     {
         // This runs before the duplicate check, so the first instance persists across scenes and
-        // any later copy is destroyed.
+        // any later copy is destroyed; an instance that a lookup already cached is kept.
         DontDestroyOnLoad(this.gameObject);
         if (_instance == null)
             _instance = this as T;
-        else
+        else if (_instance != this)
             Destroy(gameObject);
     }
 }

@@ -61,10 +61,10 @@ public class UnityAdsEventListener : MonoBehaviour
                 //refresh level selection menu
                 GameObject.FindWithTag("LevelSelectionMenu").GetComponent<LevelSelectionMenu>().Start();
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelection:LevelUnlocked:" + (UserPrefs.currentLevel + 1));
-            }
 
-            //popup
-            Instantiate(Resources.Load("uGUIMenus/SucessfullyUnlocked"));
+                //popup
+                Instantiate(Resources.Load("uGUIMenus/SucessfullyUnlocked"));
+            }
         }
     }
 

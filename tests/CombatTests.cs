@@ -126,6 +126,16 @@ public class CombatTests : GameTest
         Assert.Equal(health - 10f, Attack.health);
         Assert.Equal(1, Count("PoliceCar"));
         Assert.Equal(10f, Stats.currentXp);
+
+        PlaceMonster(new Vector3(20, -2, 0));
+        Spawn(Refs.es.turret, new Vector3(0, 0, 30));
+        FootSoldierController soldier = Object.Instantiate(Refs.es.footSoldier, new Vector3(0, 0, -10), Quaternion.identity).GetComponentInChildren<FootSoldierController>();
+        Host.Frame();
+        Click("ChangePlayer");
+        Host.Run(3.1f);
+        Transform aim = Refs.player.GetComponent<ThirdPersonCharacter>().camTargetAerial.transform;
+        Assert.Contains(Object.FindObjectsOfType<MissileMover>(), m => m.target == aim);
+        Assert.Equal(0f, Vector3.Angle(soldier.shootPoint.forward, aim.position - soldier.shootPoint.position), 1);
     }
 
     [Fact]

@@ -60,14 +60,16 @@ public class LevelTests : GameTest
     {
         Play(0);
         BuildingBehavior a = Find<BuildingBehavior>("BuildingA");
-        a.Damage(30f);
+        a.Damage(20f);
+        a.Damage(10f);
         Assert.Equal(1, Count("BlackSmoke"));
         a.Damage(30f);
+        a.Damage(10f);
         Host.Frame();
         Assert.Equal(0, Count("BlackSmoke"));
         Assert.Equal(1, Count("FireSmoke"));
         Assert.Contains("[sound] BUILDINGHIT", Printed);
-        a.Damage(30f);
+        a.Damage(20f);
         Assert.Equal(15, a.gameObject.layer);
         Assert.Equal(20f, Stats.currentXp);
         Assert.DoesNotContain(Attack.buildings, t => t == a.transform);
@@ -75,6 +77,7 @@ public class LevelTests : GameTest
         Assert.True(a.transform.position.y < -3f);
         Host.Run(2.5f);
         Assert.False(a);
+        Assert.Equal(0, Count("FireSmoke"));
 
         BuildingBehavior b = Find<BuildingBehavior>("BuildingB");
         Transform piece = b.breakableChild.transform.GetChild(0);
@@ -179,6 +182,8 @@ public class LevelTests : GameTest
     public void Pause_EscapeOrTheButtonOpensThePauseMenuAndStopsTime()
     {
         Play(0);
+        Host.PressKey(KeyCode.Escape);
+        Host.Frame();
         Host.PressKey(KeyCode.Escape);
         Host.Frame();
         Assert.Equal(1, Count("PauseMenu"));

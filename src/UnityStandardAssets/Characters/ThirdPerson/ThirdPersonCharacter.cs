@@ -137,6 +137,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             else
             {
                 HandleAirborneMovement();
+                // Only an airborne character looks for the ground; a grounded one is held at
+                // fixedYPosition.
+                CheckGroundStatus();
             }
 
             ScaleCapsuleForCrouching(crouch);
