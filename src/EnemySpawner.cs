@@ -22,8 +22,9 @@ public class EnemySpawner : MonoBehaviour {
 		NavMeshHit hit;
 		// Area mask 1 restricts sampling to the first NavMesh area. A failed sample spawns nothing,
 		// as its hit.position is no point on the mesh.
-		if (!NavMesh.SamplePosition (randomDirection, out hit, spawnRadius, 1))
+		if (!NavMesh.SamplePosition (randomDirection, out hit, spawnRadius, 1)) {
 			return;
+		}
 		Vector3 finalPosition = hit.position;
 
 		if (enemy == EnemyType.footSoldier) {
