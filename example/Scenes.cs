@@ -278,11 +278,29 @@ public static class Scenes
     }
 
     /// <summary>A playable monster: what LevelManager spawns.</summary>
-    static GameObject Monster(string name) => Host.Prefab(name, g =>
+    static GameObject Monster(string name) => Host.Prefab(name, MonsterParts);
+
+    /// <summary>The camera's spare monsters that ChangePlayer swaps in, each a whole monster.</summary>
+    static GameObject SceneMonster(string name)
+    {
+        GameObject g = Obj(name);
+        MonsterParts(g);
+        g.SetActive(false);
+        return g;
+    }
+
+    static void MonsterParts(GameObject g)
     {
         g.tag = Tags.player;
         g.layer = PlayerLayer;
-        ThirdPersonCharacter character = SceneMonsterParts(g);
+        ThirdPersonCharacter character = g.AddComponent<ThirdPersonCharacter>();
+        CapsuleCollider capsule = g.GetComponent<CapsuleCollider>();
+        capsule.radius = 1f;
+        capsule.height = 4f;
+        capsule.center = new Vector3(0, 2, 0);
+        character.camTargetAerial = Obj("CamTargetAerial", g.transform, new Vector3(0, 3, 0));
+        character.camTargetBack = Obj("CamTargetBack", g.transform, new Vector3(0, 5, -8));
+        g.AddComponent<ThirdPersonUserControl>();
         Set(character, "m_MoveSpeedMultiplier", 10f);
         Animator animator = g.GetComponent<Animator>();
         animator.events["Attack"] = "AttackHitEvent";
@@ -296,30 +314,6 @@ public static class Scenes
         attack.footCrackEffect = Effect("FootCrack");
         attack.waterSplash = Effect("WaterSplash");
         g.AddComponent<PlayerStats>();
-    });
-
-    static ThirdPersonCharacter SceneMonsterParts(GameObject g)
-    {
-        ThirdPersonCharacter character = g.AddComponent<ThirdPersonCharacter>();
-        CapsuleCollider capsule = g.GetComponent<CapsuleCollider>();
-        capsule.radius = 1f;
-        capsule.height = 4f;
-        capsule.center = new Vector3(0, 2, 0);
-        character.camTargetAerial = Obj("CamTargetAerial", g.transform, new Vector3(0, 3, 0));
-        character.camTargetBack = Obj("CamTargetBack", g.transform, new Vector3(0, 5, -8));
-        g.AddComponent<ThirdPersonUserControl>();
-        return character;
-    }
-
-    /// <summary>The camera's spare monsters that ChangePlayer swaps; nobody steers them.</summary>
-    static GameObject SceneMonster(string name)
-    {
-        GameObject g = Obj(name);
-        SceneMonsterParts(g);
-        g.GetComponent<ThirdPersonUserControl>().enabled = false;
-        g.GetComponent<Rigidbody>().isKinematic = true;
-        g.SetActive(false);
-        return g;
     }
 
     static GameObject Vehicle(string name, GameObject missile, float speed, float stoppingDistance, GameObject blast) => Host.Prefab(name, g =>

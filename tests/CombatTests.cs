@@ -136,6 +136,7 @@ public class CombatTests : GameTest
         Transform aim = Refs.player.GetComponent<ThirdPersonCharacter>().camTargetAerial.transform;
         Assert.Contains(Object.FindObjectsOfType<MissileMover>(), m => m.target == aim);
         Assert.Equal(0f, Vector3.Angle(soldier.shootPoint.forward, aim.position - soldier.shootPoint.position), 1);
+        Assert.True(Refs.player.GetComponent<AttackController>().health < 100f);
     }
 
     [Fact]
