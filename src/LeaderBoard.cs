@@ -4,7 +4,6 @@ using GooglePlayGames.BasicApi;
 
 public class LeaderBoard : MonoBehaviour {
 	public static LeaderBoard instance;
-	static System.Action<bool> uc;
 	public string leaderBoardId = "YOUR_LEADERBOARD_ID";
 
 	void Start () {

@@ -62,8 +62,6 @@ public class LeaderboardManager : SingletonForScripts<LeaderboardManager>
         });
     }
 
-    private static System.Action<bool> tz;
-
     public void ShowLeaderBoard()
     {
         PlayGamesPlatform.Instance.ShowLeaderboardUI(Leaderboard_ID);
