@@ -777,11 +777,11 @@ public class AttackController : MonoBehaviour
 			GameObject waterSplashEffect;
 			if (foot == "L")
 			{
-				waterSplashEffect = Instantiate(waterSplash, leftFoot.position, Quaternion.identity) as GameObject;
+				waterSplashEffect = Instantiate(waterSplash, leftFoot.position, Quaternion.identity);
 			}
 			else
 			{
-				waterSplashEffect = Instantiate(waterSplash, rightFoot.position, Quaternion.identity) as GameObject;
+				waterSplashEffect = Instantiate(waterSplash, rightFoot.position, Quaternion.identity);
 			}
 			Destroy(waterSplashEffect, 1f);
 		}
@@ -790,11 +790,11 @@ public class AttackController : MonoBehaviour
 			GameObject footStepCrack;
 			if (foot == "L")
 			{
-				footStepCrack = Instantiate(footCrackEffect, leftFoot.position, Quaternion.identity) as GameObject;
+				footStepCrack = Instantiate(footCrackEffect, leftFoot.position, Quaternion.identity);
 			}
 			else
 			{
-				footStepCrack = Instantiate(footCrackEffect, rightFoot.position, Quaternion.identity) as GameObject;
+				footStepCrack = Instantiate(footCrackEffect, rightFoot.position, Quaternion.identity);
 			}
 			footStepCrack.transform.eulerAngles = new Vector3(90f, 0f, 0f);
 			Destroy(footStepCrack, 1f);
@@ -807,7 +807,7 @@ public class AttackController : MonoBehaviour
 	/// </summary>
 	void StartHighEffect()
 	{
-		GameObject stompEff = Instantiate(stompEffect, stompEffectPosition.transform.position, Quaternion.identity) as GameObject;
+		GameObject stompEff = Instantiate(stompEffect, stompEffectPosition.transform.position, Quaternion.identity);
 		Destroy(stompEff, 3f);
 
 	}
@@ -819,7 +819,7 @@ public class AttackController : MonoBehaviour
 
         // The low-end effect is parented to the effect point and follows it, unlike the high-end
         // effect, which stays where it spawned.
-        GameObject stompEff = Instantiate(stompEffect, stompEffectPosition.transform) as GameObject;
+        GameObject stompEff = Instantiate(stompEffect, stompEffectPosition.transform);
         Destroy(stompEff, 3f);
 
 	}

@@ -303,7 +303,7 @@ public class LevelManager : SingletonForScripts<LevelManager>
                 break;
 
         }
-        player = Instantiate(tempPlayer) as GameObject;
+        player = Instantiate(tempPlayer);
         // This registers the player with the HUD, the map and the enemy spawner before it is moved
         // to the start position.
         SingletonForScripts<References>.Instance.SpawnPlayerAndEnemies(player);
