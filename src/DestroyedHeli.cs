@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class DestroyedHeli : MonoBehaviour {
-    // Fields
     public GameObject blastEffect;
     private bool callOnce = true;
     private void OnCollisionEnter(Collision other) {
@@ -14,7 +13,6 @@ public class DestroyedHeli : MonoBehaviour {
         }
     }
 
-    // Methods
     private void Death() {
         GameObject vfx = Instantiate(blastEffect, transform.position, Quaternion.identity);
         Destroy(vfx, 3f);
