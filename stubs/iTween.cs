@@ -1,5 +1,5 @@
-// Stand-in for the iTween animation package, and for the ITweenMagic UI mover built on it: a tween is
-// a component on its target that animates it over the time given, then removes itself.
+// Stand-in for the iTween animation package: a tween is a component on its target that animates it
+// over the time given, then removes itself.
 using System.Collections;
 using UnityEngine;
 
