@@ -294,8 +294,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 					velocity = Vector3.zero;
 				}
 				velocity.y = 0;
-				Vector3 newPositon = new Vector3(transform.position.x, fixedYPosition, transform.position.z);
-				transform.position = newPositon;
+				transform.position = new Vector3(transform.position.x, fixedYPosition, transform.position.z);
 				m_Rigidbody.velocity = velocity;
 			}
 		}
